@@ -1,0 +1,110 @@
+using System;
+using UnityEngine;
+namespace BelvaBex
+{
+    /// <summary>
+    /// Holds the per-level setup from the inspector and prepares the chosen level's objects, player
+    /// position, timer and targets.
+    /// </summary>
+    public class LevelManager : MonoBehaviour
+    {
+        public static LevelManager instance;
+        public enum TargetTypes
+        {
+            Humans,
+            Vehicles,
+            Armys,
+            Tanks,
+            Jeeps,
+            Drone,
+            Helicopter,
+            SurvivalTask
+        }
+        [Serializable]
+        public class LevelDetails
+        {
+            public string LevelNo;
+            public GameObject LevelObjects;
+            public Transform PlayerPosition;
+            public int LevelTime;
+            public Transform[] EnemySpawnPoints;
+            [Space(5)]
+            [Header("Level Targets")]
+            public int HumansCount;
+            public int VehiclesCount;
+            public int ArmysCount;
+            public int TanksCount;
+            public int JeepsCount;
+            public int DronesCount;
+            public int HelicopterCount;
+            public bool Survival;
+        }
+
+        [SerializeField]
+        public LevelDetails[] LevelDetail;
+        MissionPanal missionPanal;
+        private void Awake()
+        {
+            instance = this;
+        }
+        /// <summary>
+        /// _LevelNumber indexes LevelDetail directly and must be within its bounds.
+        /// </summary>
+        public void ActivateLevel(int _LevelNumber)
+        {
+            LevelDetail[_LevelNumber].LevelObjects.SetActive(true);
+            GameManager.Instance.CurrentPlayer.transform.position = LevelDetail[_LevelNumber].PlayerPosition.position;
+            GetMissions(_LevelNumber);
+        }
+        void GetMissions(int levelNumber)
+        {
+            TargetManager.Instance.SpawnPoints = new Transform[LevelDetail[levelNumber].EnemySpawnPoints.Length];
+            // TargetManager gets the level's own array, not a copy, so changes through either
+            // reference affect both.
+            TargetManager.Instance.SpawnPoints =  LevelDetail[levelNumber].EnemySpawnPoints;
+            if (LevelTimeManager.Instance)
+            {
+                LevelTimeManager.Instance.SetLevelTime(LevelDetail[levelNumber].LevelTime);
+            }
+            // A survival level gets only the survival task. Its count fields are ignored and the
+            // mission page is not opened here.
+            if (LevelDetail[levelNumber].Survival)
+            {
+                TargetManager.Instance.AddTargetDetails(new TargetDetails(0, 0, 5, 0, TargetTypes.SurvivalTask));
+                return;
+            }
+            // Each target type with a count above zero adds one target entry; zero-count types are
+            // skipped.
+            if (LevelDetail[levelNumber].HumansCount > 0)
+            {
+                TargetManager.Instance.AddTargetDetails(new TargetDetails(0, 0, 1, LevelDetail[levelNumber].HumansCount, TargetTypes.Humans));
+            }
+            if (LevelDetail[levelNumber].VehiclesCount > 0)
+            {
+                TargetManager.Instance.AddTargetDetails(new TargetDetails(0, 0, 1, LevelDetail[levelNumber].VehiclesCount,TargetTypes.Vehicles));
+            }
+            if (LevelDetail[levelNumber].ArmysCount > 0)
+            {
+                TargetManager.Instance.AddTargetDetails(new TargetDetails(0, 0, 2, LevelDetail[levelNumber].ArmysCount,TargetTypes.Armys));
+            }
+            if (LevelDetail[levelNumber].TanksCount > 0)
+            {
+                TargetManager.Instance.AddTargetDetails(new TargetDetails(0, 0, 1, LevelDetail[levelNumber].TanksCount,TargetTypes.Tanks));
+            }
+            if (LevelDetail[levelNumber].JeepsCount > 0)
+            {
+                TargetManager.Instance.AddTargetDetails(new TargetDetails(0, 0, 1, LevelDetail[levelNumber].JeepsCount,TargetTypes.Jeeps));
+            }
+            if (LevelDetail[levelNumber].DronesCount > 0)
+            {
+                TargetManager.Instance.AddTargetDetails(new TargetDetails(0, 0, 1, LevelDetail[levelNumber].DronesCount,TargetTypes.Drone));
+            }
+            if (LevelDetail[levelNumber].HelicopterCount > 0)
+            {
+                TargetManager.Instance.AddTargetDetails(new TargetDetails(0, 0, 1, LevelDetail[levelNumber].HelicopterCount, TargetTypes.Helicopter));
+            }
+            // Only reached for non-survival levels.
+            UIHandler.Instance.MissionPage(true);
+        }
+    }
+}

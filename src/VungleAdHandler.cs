@@ -1,0 +1,110 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class VungleAdHandler : MonoBehaviour
+{
+    public static VungleAdHandler Instance;
+    public string RewardedVideoPlacementID;
+    public string SkippableAdPlacementID;
+    [HideInInspector]
+    public bool isInitialized;
+    public string appID;
+    public bool InterstialIsLoaded;
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    public IEnumerator Initialize()
+    {
+        Vungle.onInitializeEvent += OnInitializeEvent;
+        Vungle.init(appID, new string[] { RewardedVideoPlacementID, SkippableAdPlacementID });
+        yield return null;
+    }
+
+    public void OnInitializeEvent()
+    {
+        Vungle.onInitializeEvent -= OnInitializeEvent;
+        isInitialized = true;
+        PluginManager.Instance.OnPluginInitializationCompleted();
+    }
+
+    public void RequestInterstitial()
+    {
+        if (PluginManager.Instance.isInternetAvailable && !GameDataHandler.Instance.GameData.NoadsPurchased)
+        {
+            if (!Vungle.isAdvertAvailable(SkippableAdPlacementID))
+                LoadAd(SkippableAdPlacementID);
+        }
+    }
+
+    public void ShowRewardedVideo()
+    {
+        LoadAd(RewardedVideoPlacementID);
+    }
+
+    public void LoadAd(string placementID)
+    {
+        Vungle.adPlayableEvent += adPlayableEvent;
+        Vungle.loadAd(placementID);
+    }
+
+    void adPlayableEvent(string placemnetID, bool playable)
+    {
+        Vungle.adPlayableEvent -= adPlayableEvent;
+        if (placemnetID.Equals(SkippableAdPlacementID))
+        {
+            if (!playable)
+            {
+                PluginManager.Instance.RequestInterstitialIndex++;
+                PluginManager.Instance.RequestInterstitial(PluginManager.Instance.RequestInterstitialIndex);
+            }
+            InterstialIsLoaded = playable;
+        }
+        else if (placemnetID.Equals(RewardedVideoPlacementID))
+        {
+            if (playable)
+            {
+                PluginManager.Instance.OnRewardVideoShowing();
+                ShowAd(RewardedVideoPlacementID);
+            }
+            else
+            {
+                PluginManager.Instance.RewardedVideoAdIndex++;
+                PluginManager.Instance.ShowRewardedVideoAd(PluginManager.Instance.RewardedVideoAdIndex, PluginManager.Instance.RewardPlacement);
+            }
+        }
+    }
+
+    public void ShowAd(string placementID)
+    {
+        Vungle.onAdFinishedEvent += OnAdFinishedEvent;
+        Vungle.playAd(placementID);
+    }
+
+    public bool IsAdAvailable(string placementID)
+    {
+        return Vungle.isAdvertAvailable(placementID);
+    }
+
+    void OnAdFinishedEvent(string placementID, AdFinishedEventArgs args)
+    {
+        Vungle.onAdFinishedEvent -= OnAdFinishedEvent;
+        if (args.IsCompletedView)
+            PluginManager.Instance.onRewardedVideoFinished();
+    }
+
+    void OnApplicationPause(bool pauseStatus)
+    {
+        if (pauseStatus)
+        {
+            Vungle.onPause();
+        }
+        else
+        {
+            Vungle.onResume();
+        }
+    }
+}
