@@ -134,9 +134,9 @@ public class DinoSelectionHandler : MonoBehaviour
 
     public void SelectDino()
     {
-        StaticVariables.Instance.SelectedDino = (Dinosaurs)SelectedDinoNumber;
+        StaticVariables.Instance.SelectedDino = SelectedDinoNumber;
         // Both are set, so this screen reopens on the dino just chosen.
-        StaticVariables.Instance.LastSelectedDino = (Dinosaurs)SelectedDinoNumber;
+        StaticVariables.Instance.LastSelectedDino = SelectedDinoNumber;
         StaticVariables.NextSceneToLoad = StaticVariables.Instance.ReturnGamePlayScene;
         SceneManager.LoadScene(SceneNames.Loading);
 

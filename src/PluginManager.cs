@@ -84,7 +84,7 @@ public class PluginManager : MonoBehaviour
         {
             LoadPurchasedProducts();
             RestorePurchases();
-            SceneManager.LoadScene("BaseScene");
+            SceneManager.LoadScene(Instance.NextScene);
         }
     }
 

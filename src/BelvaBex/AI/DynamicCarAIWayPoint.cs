@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace BelvaBex.AI
+{
+    public class DynamicCarAIWayPoint : MonoBehaviour
+    {
+        public Transform targetTransform;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace BelvaBex
+{
+    public class FreeCashpage : MonoBehaviour
+    {
+        public void CheckClaimButtonAvailablity()
+        {
+        }
+    }
+}
