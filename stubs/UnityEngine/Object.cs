@@ -135,6 +135,11 @@ namespace UnityEngine
             return tag == value;
         }
 
+        public static GameObject[] FindGameObjectsWithTag(string value)
+        {
+            return Engine.objects.Where(o => o.tag == value && o.activeInHierarchy).ToArray();
+        }
+
         public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));
