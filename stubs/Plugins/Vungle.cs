@@ -1,4 +1,4 @@
-// Stand-in for the Vungle ads SDK: init reports back, loadAd makes a placement playable, playAd finishes with a completed view.
+// Stand-in for the Vungle ads SDK: init reports back, loadAd makes a placement playable (unless HasFill is off), playAd finishes with a completed view.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -14,6 +14,8 @@ public static class Vungle
     public static event Action<string, bool> adPlayableEvent;
     public static event Action<string, AdFinishedEventArgs> onAdFinishedEvent;
     static HashSet<string> playable = new HashSet<string>();
+    /// <summary>Whether the network has an ad to give.</summary>
+    public static bool HasFill = true;
 
     public static void init(string appId, string[] placements)
     {
@@ -29,9 +31,12 @@ public static class Vungle
 
     public static void loadAd(string placementID)
     {
-        playable.Add(placementID);
-        Engine.Print("vungle: loaded " + placementID);
-        adPlayableEvent?.Invoke(placementID, true);
+        if (HasFill)
+        {
+            playable.Add(placementID);
+        }
+        Engine.Print("vungle: " + (HasFill ? "loaded " : "no fill for ") + placementID);
+        adPlayableEvent?.Invoke(placementID, HasFill);
     }
 
     public static void playAd(string placementID)
