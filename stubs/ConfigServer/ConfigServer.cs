@@ -47,6 +47,7 @@ public static class ConfigServer
             string path = Uri.TryCreate(target, UriKind.Absolute, out Uri uri) ? uri.AbsolutePath : target;
             string file = Path.Combine(AppContext.BaseDirectory, Path.GetFileName(path));
             byte[] body = Path.GetExtension(file) == ".json" && File.Exists(file) ? File.ReadAllBytes(file) : new byte[0];
+            Console.WriteLine("config server: GET " + target + (body.Length > 0 ? " -> " + Path.GetFileName(file) : " -> empty"));
             byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: application/json\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
             stream.Write(head, 0, head.Length);
             stream.Write(body, 0, body.Length);
