@@ -39,7 +39,11 @@ public sealed class GameRun : IDisposable
         int first = Lines.Count;
         foreach (string line in commands.Split('\n'))
         {
-            Program.Command(line);
+            if (!Program.Command(line))
+            {
+                Program.Quit();
+                break;
+            }
         }
         return Lines.Skip(first).ToList();
     }
