@@ -56,7 +56,7 @@ public class AICarHandler : MonoBehaviour
             }
             else
             {
-                if (wheels[i].steering)
+                if (wheels[i].motor)
                 {
                     wheels[i].wheelCollider.motorTorque = maxMotorTorque * speedControl;
                 }
