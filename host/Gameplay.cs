@@ -87,6 +87,7 @@ public static class Gameplay
         panal.SurviveText = Kit.Text("SurviveText", play.transform, "Survive until the time runs out!");
         timer.SurviveTimer = Kit.Text("SurviveTimer", panal.SurviveText.transform);
         panal.SurviveTextOnPage = Kit.Text("SurviveTextOnPage", mission.transform, "Survive until the time runs out!");
+        panal.SurviveTextOnPage.gameObject.SetActive(false);
         panal.MissionPanalOnPage = Kit.Make("MissionPanalOnPage", mission.transform);
         int slots = 7;
         panal.MissionTargets = Kit.Blanks("Target", slots, play.transform);
@@ -188,9 +189,12 @@ public static class Gameplay
         Pooling.PoolManager pool = Kit.Add<Pooling.PoolManager>("PoolManager");
         Kit.Set(pool, "_prefabsAIHuman", new[] { Walker("Human", "Human1", prefabs), Walker("Human", "Human2", prefabs) });
         Kit.Set(pool, "_prefabsAIPolice", new[] { Walker("Army", "Police", prefabs) });
-        Kit.Set(pool, "_prefabsAICar", new[] { Walker("Vehicle", "Car", prefabs) });
+        GameObject car = Walker("Vehicle", "Car", prefabs);
+        Traffic.MakeCar(car);
+        Kit.Set(pool, "_prefabsAICar", new[] { car });
         Kit.Set(pool, "_prefabAIHumanWayPoint", Kit.Make("HumanWayPoint", prefabs));
-        Kit.Set(pool, "_prefabCarAIWayPoint", Kit.Make("CarWayPoint", prefabs));
+        Kit.Set(pool, "_prefabCarAIWayPoint", Traffic.CarWayPointPrefab(prefabs));
+        Traffic.Build(null);
     }
 
     static LevelManager.LevelDetails Level(int number)

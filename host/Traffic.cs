@@ -1,17 +1,10 @@
 // The AI traffic pieces of the gameplay scenes: the pooled car waypoint, the AI cars and a short road.
-using System.Reflection;
 using BelvaBex.AI;
 using UnityEngine;
 
 public static class Traffic
 {
     static readonly string[] WheelNames = { "WheelFrontLeft", "WheelFrontRight", "WheelRearLeft", "WheelRearRight" };
-
-    /// <summary>Sets a field by name, a private [SerializeField] one too, as the editor's inspector does.</summary>
-    public static void SetField(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-    }
 
     /// <summary>The car waypoint prefab that PoolManager hands out and AICarController lays on its paths.</summary>
     public static GameObject CarWayPointPrefab(Transform prefabHolder)
@@ -35,11 +28,11 @@ public static class Traffic
             Transform visual = Kit.Make(WheelNames[i] + "Visual", carPrefab.transform).transform;
             wheels[i] = new Wheel { wheelCollider = collider, wheelTransform = visual, steering = i < 2, motor = i >= 2, brake = true };
         }
-        SetField(handler, "wheels", wheels);
-        SetField(handler, "maxMotorTorque", 400f);
-        SetField(handler, "maxSteerAngle", 30f);
-        SetField(handler, "maxBrakeTorque", 1000f);
-        SetField(handler, "speedControl", 0.5f);
+        Kit.Set(handler, "wheels", wheels);
+        Kit.Set(handler, "maxMotorTorque", 400f);
+        Kit.Set(handler, "maxSteerAngle", 30f);
+        Kit.Set(handler, "maxBrakeTorque", 1000f);
+        Kit.Set(handler, "speedControl", 0.5f);
     }
 
     /// <summary>GameAIHandler and a short road of two car waypoints, each leading to the other.</summary>

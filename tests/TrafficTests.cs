@@ -8,25 +8,12 @@ using Xunit;
 
 public class TrafficTests
 {
-    /// <summary>The traffic pieces as a gameplay scene holds them, until the gameplay scenes exist.</summary>
-    static void TrafficScene()
-    {
-        Transform prefabs = Kit.Make("Prefabs", null, false).transform;
-        GameObject car = Kit.Make("AICar", prefabs);
-        Traffic.MakeCar(car);
-        PoolManager pool = Kit.Add<PoolManager>("PoolManager");
-        Traffic.SetField(pool, "_prefabsAICar", new[] { car });
-        Traffic.SetField(pool, "_prefabCarAIWayPoint", Traffic.CarWayPointPrefab(prefabs));
-        Traffic.Build(null);
-    }
-
-    /// <summary>Boots the game to the menu, then opens the scene the traffic runs in.</summary>
+    /// <summary>Boots the game to the menu, then opens a gameplay scene, where the traffic runs.</summary>
     static GameRun Start()
     {
-        Engine.RegisterScene("TrafficTest", TrafficScene);
         GameRun game = new GameRun();
         game.Do("wait 1");
-        Engine.LoadScene("TrafficTest");
+        Engine.LoadScene(SceneNames.CityLevels);
         return game;
     }
 
