@@ -142,11 +142,11 @@ public class DailyBonusPage : MonoBehaviour
     public void CheckDailyBonus()
     {
         TimeSpan t = GetFromLastTimer();
-        // The count caps at 6; from then on each new day offers button index 5.
+        // The count caps at 6; from then on each new day offers button index 6, DAY 7+.
         if ((GameDataHandler.Instance.GameData.DailyBonusDayCount >= 6) && (t.Days >= 1))
         {
             GameDataHandler.Instance.GameData.DailyBonusDayCount = 6;
-            SetCliamButton(5);
+            SetCliamButton(6);
             openThis = true;
         }
         else if (t.Minutes == 0 && t.Seconds == 0 && t.Hours == 0 && t.Days == 0)
