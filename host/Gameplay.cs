@@ -24,7 +24,7 @@ public static class Gameplay
             case 8: return new[] { 0, 0, 0, 0, 0, 1, 0 };
             case 9: return new[] { 0, 0, 0, 0, 0, 0, 1 };
             default:
-                return level % 4 == 2 ? new int[7] : new[] { 1, 1, 1, 1, 1, 1, 1 };
+                return level % 4 == 0 ? new int[7] : new[] { 1, 1, 1, 1, 1, 1, 1 };
         }
     }
 

@@ -92,7 +92,7 @@ public class VungleAdHandler : MonoBehaviour
     void OnAdFinishedEvent(string placementID, AdFinishedEventArgs args)
     {
         Vungle.onAdFinishedEvent -= OnAdFinishedEvent;
-        if (args.IsCompletedView)
+        if (args.IsCompletedView && placementID.Equals(RewardedVideoPlacementID))
             PluginManager.Instance.onRewardedVideoFinished();
     }
 

@@ -204,6 +204,10 @@ namespace UnityEngine
             {
                 lines.Add("button " + b.name + (b.interactable ? "" : " (disabled)"));
             }
+            foreach (UI.Image i in AllComponents().OfType<UI.Image>().Where(i => i.isActiveAndEnabled && i.fillAmount < 1))
+            {
+                lines.Add("bar " + i.name + ": " + Mathf.FloorToInt(i.fillAmount * 100) + "%");
+            }
             lines.AddRange(labels.Select(l => "label: " + l));
             if (!AudioListener.pause)
             {
