@@ -171,14 +171,7 @@ public static class Gameplay
         camera.gameObject.AddComponent<FPSDisplay>();
         gm.handyCam = Kit.Add<Camera>("HandyCam").gameObject.AddComponent<HandyCam>();
         managers.gameObject.AddComponent<TargetManager>();
-        SoundManager sound = Kit.Fill(Kit.Add<SoundManager>("SoundManager"));
-        foreach (System.Reflection.FieldInfo f in typeof(SoundManager).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
-        {
-            if (f.GetValue(sound) is AudioSource source)
-            {
-                Clip(source, f.Name, f.Name.EndsWith("Ambience") || f.Name == "BGSource");
-            }
-        }
+        Menus.Sound();
 
         LevelManager levelManager = managers.gameObject.AddComponent<LevelManager>();
         levelManager.LevelDetail = Enumerable.Range(0, levels).Select(i => Level(firstLevel + 3 * i)).ToArray();

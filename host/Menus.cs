@@ -1,6 +1,5 @@
 // The Loading, Menu and DinoSelection scenes.
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -158,14 +157,10 @@ public static class Menus
         dino.AddComponent<Animator>();
         dino.AddComponent<AudioSource>();
         intro.Dinosuar = dino.transform;
-        Set(Kit.Fill(dino.AddComponent<MenuDino>()), "stepSounds", new[] { Kit.Asset<AudioClip>("Step1"), Kit.Asset<AudioClip>("Step2") });
+        Kit.Set(Kit.Fill(dino.AddComponent<MenuDino>()), "stepSounds", new[] { Kit.Asset<AudioClip>("Step1"), Kit.Asset<AudioClip>("Step2") });
     }
 
     /// <summary>Sets a private [SerializeField] field, as the editor does.</summary>
-    static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-    }
 
     /// <summary>The shop page with its ShopPage: six cash packs, a video for 1000, and close.</summary>
     static PageAnimation Shop(Transform parent, UnityAction close)
@@ -201,7 +196,7 @@ public static class Menus
         {
             details.dinosaurDetails.Add(new DinosuarDetails { DinoName = "Dino " + i, AttackValue = 10 * i, LifeSpanValue = 100 + 20 * i, SpeedValue = 4 + i, DinoDetails = "Placeholder dino " + i + "." });
         }
-        Set(dinos, "dinosaurDetailsHolder", details);
+        Kit.Set(dinos, "dinosaurDetailsHolder", details);
         dinos.SelectButton = Tap("Select", ui, dinos.SelectDino).gameObject;
         dinos.BuyButton = Tap("Buy", ui, dinos.Buy).gameObject;
         dinos.ShareButton = Tap("Share", ui, dinos.FShareClick).gameObject;
@@ -212,10 +207,10 @@ public static class Menus
         dinos.ShopPage = Shop(ui, () => dinos.ShopPage.Close());
 
         PageAnimation discount = Page("DiscountPage", ui);
-        Set(dinos, "DiscountPage", discount);
+        Kit.Set(dinos, "DiscountPage", discount);
         foreach (string field in new[] { "OldPrice", "NewPrice", "DiscountDescription" })
         {
-            Set(dinos, field, Kit.Text(field, discount.transform));
+            Kit.Set(dinos, field, Kit.Text(field, discount.transform));
         }
         Tap("BuyDiscount", discount.transform, dinos.BuyDiscount);
         Tap("CloseDiscount", discount.transform, discount.Close);

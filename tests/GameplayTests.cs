@@ -143,7 +143,7 @@ public class GameplayTests
             Assert.Contains("button Claim (disabled)", game.Do("tap Claim\nshow"));
             Assert.Equal(500, game.Data.CashPref);
             screen = game.Do("tap CloseFreeCash\nshow");
-            Assert.True(Has(screen, "text Score: 6") && Has(screen, "text Reward: 1506") && Has(screen, "audio LevelComplete: LevelComplete"));
+            Assert.True(Has(screen, "text Score: 6") && Has(screen, "text Reward: 1506") && Has(screen, "audio LevelComplete: LevelCompleteSound"));
             Assert.Equal(2006, game.Data.CashPref);
             Assert.Equal(5, game.Data.UnlockedLevel);
             Assert.Contains("button DoubleReward (disabled)", game.Do("tap DoubleReward\nwait 0.1\nshow"));
@@ -181,7 +181,7 @@ public class GameplayTests
             game.Do("tap MissionPlay");
             RunOutOfTime(game);
             List<string> screen = game.Do("tap CloseRevive\nshow");
-            Assert.True(Has(screen, "text LevelFailTitle: Level Failed") && Has(screen, "audio LevelFail: LevelFail"));
+            Assert.True(Has(screen, "text LevelFailTitle: Level Failed") && Has(screen, "audio LevelFail: LevelFailSound"));
             Assert.DoesNotContain(screen, l => l.Contains("Ambience"));
             Assert.Contains("ad: vungle SKIPPABLE shown", game.Do("wait 1.1"));
             Assert.Equal(0, game.Data.CashPref);
@@ -211,7 +211,7 @@ public class GameplayTests
             Assert.True(Time.timeScale == 1 && AudioListener.pause && Has(screen, "button Pause"));
             game.Do("tap Pause\ntap Sound\ntap Resume");
             Assert.True(game.Data.SoundPref == 1 && !AudioListener.pause);
-            Assert.Contains("audio ButtonSource: ButtonSource", game.Do("show"));
+            Assert.Contains("audio ButtonSource: ButtonSound", game.Do("show"));
         }
     }
 
