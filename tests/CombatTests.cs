@@ -85,7 +85,7 @@ public class CombatTests
             JeepVehicle jeep = Enemy<JeepVehicle>("Jeep");
             Assert.Equal(40, jeep.transform.position.z, 1);
             Assert.Contains(game.Do("show"), l => l.StartsWith("bar HealthBar: 9"));
-            Assert.Contains("text LevelFailTitle: Level Failed", game.Do("wait 30\nshow"));
+            Assert.Contains("text LevelFailTitle: Level Failed", game.Do("wait 45\nshow"));
         }
     }
 

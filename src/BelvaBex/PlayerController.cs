@@ -18,7 +18,7 @@ namespace BelvaBex
         [HideInInspector]
         public bool DinoEating, DinoCrashing, DinoThrowing;
         [SerializeField]
-        float MaxHealth = 300;
+        float MaxHealth = 500;
         [SerializeField]
         float Reach = 20;
         [SerializeField]

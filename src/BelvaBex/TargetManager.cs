@@ -26,7 +26,7 @@ namespace BelvaBex
 
     /// <summary>
     /// Keeps the level's targets on the mission panel, puts them into play and wins the level when all are met.
-    /// Humans, soldiers and cars come in at the first spawn point, enemies at the others.
+    /// Humans, soldiers and cars come in at the first spawn point, enemies at the others, each next one nearer the dino.
     /// </summary>
     public class TargetManager : MonoBehaviour
     {
@@ -92,7 +92,7 @@ namespace BelvaBex
                 default:
                     target = ObjectPooler.Instance.GetPooledObject(EnemyTag(type));
                     int enemyPoints = Mathf.Max(1, SpawnPoints.Length - 1);
-                    offset = new Vector3(0, 0, enemiesPlaced / enemyPoints * 20);
+                    offset = new Vector3(0, 0, -enemiesPlaced / enemyPoints * 20);
                     target.transform.position = SpawnPoints[SpawnPoints.Length - enemyPoints + enemiesPlaced % enemyPoints].position + offset;
                     enemiesPlaced++;
                     target.SetActive(true);
