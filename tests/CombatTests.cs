@@ -98,8 +98,8 @@ public class CombatTests
             Transform dino = PlayerController.Instance.transform;
             Assert.Equal(dino.position + new Vector3(0, 15, -30), CameraController.Instance.transform.position);
             Assert.Equal(0, CameraController.Instance.GunAimPoint.x, 1);
-            float tank = Enemy<TankVehicle>("Tank").transform.position.z;
-            Assert.InRange(CameraController.Instance.GunAimPoint.z, tank - 6, tank - 5.5f);
+            float nearest = Enemy<Choper>("Choper").transform.position.z;
+            Assert.InRange(CameraController.Instance.GunAimPoint.z, nearest - 6, nearest - 5.5f);
             Vector3 front = PlayerController.Instance._ObjectCrash.transform.position + dino.forward * 15;
             Assert.True(Vector3.Distance(front, HandyCam.Instance.transform.position) < 0.1f);
             game.Do("tap Eat");
