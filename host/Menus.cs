@@ -160,8 +160,6 @@ public static class Menus
         Kit.Set(Kit.Fill(dino.AddComponent<MenuDino>()), "stepSounds", new[] { Kit.Asset<AudioClip>("Step1"), Kit.Asset<AudioClip>("Step2") });
     }
 
-    /// <summary>Sets a private [SerializeField] field, as the editor does.</summary>
-
     /// <summary>The shop page with its ShopPage: six cash packs, a video for 1000, and close.</summary>
     static PageAnimation Shop(Transform parent, UnityAction close)
     {

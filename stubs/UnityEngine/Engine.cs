@@ -65,6 +65,7 @@ namespace UnityEngine
             pendingAsync = null;
             ActiveScene = "";
             Time.Reset();
+            Random.Reset();
             AudioListener.pause = false;
         }
 

@@ -200,6 +200,11 @@ namespace UnityEngine
     {
         static System.Random generator = new System.Random(1);
 
+        internal static void Reset()
+        {
+            generator = new System.Random(1);
+        }
+
         public static float value { get { return (float)generator.NextDouble(); } }
 
         public static int Range(int min, int max)
