@@ -494,7 +494,6 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(source.name, source.transform.GetType());
             copy.tag = source.tag;
-            copy.layer = source.layer;
             map[source] = copy;
             map[source.transform] = copy.transform;
             copy.transform.SetParent(parent, false);
@@ -567,7 +566,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float fixedDeltaTime { get { return deltaTime; } }
         public static int frameCount { get; private set; }
         public static float timeScale = 1f;
 
@@ -591,11 +589,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message)
-        {
-            Engine.Print("log: " + message);
-        }
-
-        public static void LogError(object message)
         {
             Engine.Print("log: " + message);
         }

@@ -69,11 +69,6 @@ namespace UnityEngine
         public bool isKinematic = true;
         public Vector3 velocity;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            velocity += force;
-        }
-
         public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force)
         {
             velocity += force;
@@ -117,22 +112,10 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
-        public void Play()
-        {
-            isPlaying = true;
-        }
-
-        public void Stop()
-        {
-            isPlaying = false;
-        }
     }
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f;
     }
 
     public class Sprite : Object
@@ -155,7 +138,6 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float pitch = 1f;
-        public float volume = 1f;
         [NonSerialized] float startedAt = -1;
 
         public bool isPlaying { get { return startedAt >= 0 && clip && (loop || Time.unscaledTime - startedAt < clip.length); } }

@@ -86,7 +86,6 @@ namespace UnityEngine
         [NonSerialized] internal bool persistent;
         [NonSerialized] bool active = true;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject(string name, params Type[] types)
         {
@@ -164,29 +163,6 @@ namespace UnityEngine
             return components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return transform.Subtree().Select(t => t.gameObject.GetComponent<T>()).FirstOrDefault(c => c != null);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null)
-                {
-                    return c;
-                }
-            }
-            return default(T);
-        }
-
         public override string name { get { return base.name; } set { base.name = value; } }
     }
 
@@ -202,21 +178,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return owner.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return owner.GetComponent(type);
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return owner.GetComponentInChildren<T>();
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return owner.GetComponentInParent<T>();
         }
 
         public bool CompareTag(string value)
@@ -254,36 +215,15 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, routine);
         }
 
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(this);
-        }
-
         public void Invoke(string methodName, float time)
         {
             Engine.invokes.Add(new Engine.PendingInvoke { target = this, method = methodName, due = Time.time + time });
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Engine.invokes.Any(i => i.target == this && i.method == methodName);
         }
 
         public static void print(object message)
         {
             Debug.Log(message);
         }
-    }
-
-    public enum Space
-    {
-        World,
-        Self
     }
 
     public class Transform : Component, IEnumerable
@@ -299,7 +239,6 @@ namespace UnityEngine
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
         public Transform parent { get { return parentTransform; } set { SetParent(value); } }
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-        public int childCount { get { return children.Count; } }
 
         public Vector3 position
         {
@@ -313,16 +252,8 @@ namespace UnityEngine
             set { m_LocalRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
 
         public Transform Find(string childName)
         {
@@ -375,22 +306,9 @@ namespace UnityEngine
             LookAt(target.position);
         }
 
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self)
+        public void Rotate(float xAngle, float yAngle, float zAngle)
         {
-            Quaternion q = Quaternion.Euler(xAngle, yAngle, zAngle);
-            if (relativeTo == Space.Self)
-            {
-                m_LocalRotation = m_LocalRotation * q;
-            }
-            else
-            {
-                rotation = q * rotation;
-            }
-        }
-
-        public void Translate(Vector3 translation)
-        {
-            position += rotation * translation;
+            m_LocalRotation = m_LocalRotation * Quaternion.Euler(xAngle, yAngle, zAngle);
         }
 
         internal IEnumerable<Transform> Subtree()
