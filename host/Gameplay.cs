@@ -1,6 +1,5 @@
 // The three gameplay scenes: City_set, Egypt_set_Baked and SeaSet. Plain placeholder content: the dino starts at
 // the origin facing +z, humans, soldiers and cars stand within its reach, enemies come from straight ahead.
-using System;
 using System.Linq;
 using BelvaBex;
 using UnityEngine;
@@ -227,18 +226,17 @@ public static class Gameplay
             GunController gun = dino.AddComponent<GunController>();
             gun.Gun = Kit.Make("Gun", dino.transform).transform;
             Clip(gun.Gun.gameObject.AddComponent<AudioSource>(), "GunShot");
-            gun.MuzzelFlashs = new[] { -1.5f, 1.5f }.Select((x, i) => Kit.Add<ParticleSystem>("Muzzle" + (i + 1), gun.Gun)).ToArray();
+            gun.MuzzelFlashs = Kit.Blanks("Muzzle", 2, gun.Gun).Select(m => m.AddComponent<ParticleSystem>()).ToArray();
             gun.MuzzelFlashs[0].transform.localPosition = new Vector3(-1.5f, 3, 4);
             gun.MuzzelFlashs[1].transform.localPosition = new Vector3(1.5f, 3, 4);
         }
         return dino;
     }
 
-    static AudioSource Clip(AudioSource source, string clip, bool loop = false)
+    static void Clip(AudioSource source, string clip, bool loop = false)
     {
         source.clip = Kit.Asset<AudioClip>(clip);
         source.loop = loop;
-        return source;
     }
 
     static GameObject Walker(string tag, string name, Transform prefabs)
