@@ -45,8 +45,9 @@ public static class ConfigServer
             }
             string target = requestLine.Length > 1 ? requestLine[1] : "/";
             string path = Uri.TryCreate(target, UriKind.Absolute, out Uri uri) ? uri.AbsolutePath : target;
-            string file = Path.Combine(AppContext.BaseDirectory, Path.GetFileName(path));
-            byte[] body = Path.GetExtension(file) == ".json" && File.Exists(file) ? File.ReadAllBytes(file) : new byte[0];
+            string name = Path.GetFileName(path);
+            string file = Path.Combine(AppContext.BaseDirectory, name);
+            byte[] body = (name == "CommonData.json" || name == "BaseData.json") ? File.ReadAllBytes(file) : new byte[0];
             Console.WriteLine("config server: GET " + target + (body.Length > 0 ? " -> " + Path.GetFileName(file) : " -> empty"));
             byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: application/json\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
             stream.Write(head, 0, head.Length);
