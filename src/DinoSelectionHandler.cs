@@ -122,7 +122,7 @@ public class DinoSelectionHandler : MonoBehaviour
         {
             GooglePlayGamesHandler.Instance.ReportProgress("YOUR_ACHIEVEMENT_ID_COLLECTOR_I", 100d);
         }
-        else if (GameDataHandler.Instance.GameData.DinoUnlockSystem[6] == 1)
+        if (GameDataHandler.Instance.GameData.DinoUnlockSystem[6] == 1)
         {
             GooglePlayGamesHandler.Instance.ReportProgress("YOUR_ACHIEVEMENT_ID_COLLECTOR_II", 100d);
         }

@@ -12,6 +12,7 @@ public class VungleAdHandler : MonoBehaviour
     public bool isInitialized;
     public string appID;
     public bool InterstialIsLoaded;
+    HashSet<string> loadingPlacements = new HashSet<string>();
     void Awake()
     {
         Instance = this;
@@ -47,13 +48,26 @@ public class VungleAdHandler : MonoBehaviour
 
     public void LoadAd(string placementID)
     {
-        Vungle.adPlayableEvent += adPlayableEvent;
+        // Subscribed once while any load waits for its answer.
+        if (loadingPlacements.Count == 0)
+        {
+            Vungle.adPlayableEvent += adPlayableEvent;
+        }
+        loadingPlacements.Add(placementID);
         Vungle.loadAd(placementID);
     }
 
     void adPlayableEvent(string placemnetID, bool playable)
     {
-        Vungle.adPlayableEvent -= adPlayableEvent;
+        // Only a placement that is loading is answered, and the others still wait for theirs.
+        if (!loadingPlacements.Remove(placemnetID))
+        {
+            return;
+        }
+        if (loadingPlacements.Count == 0)
+        {
+            Vungle.adPlayableEvent -= adPlayableEvent;
+        }
         if (placemnetID.Equals(SkippableAdPlacementID))
         {
             if (!playable)

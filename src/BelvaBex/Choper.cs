@@ -80,6 +80,7 @@ public class Choper : MonoBehaviour
         if ((bool)GameManager.Instance)
         {
             Player = GameManager.Instance.CurrentPlayer.transform;
+            _playerController = GameManager.Instance.CurrentPlayer;
         }
     }
     float lastShot;

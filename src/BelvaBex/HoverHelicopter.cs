@@ -83,6 +83,7 @@ namespace BelvaBex
             if (GameManager.Instance)
             {
                 Player = GameManager.Instance.CurrentPlayer.transform;
+                _playerController = GameManager.Instance.CurrentPlayer;
             }
         }
 
@@ -95,10 +96,11 @@ namespace BelvaBex
             {
                 bullet = ObjectPooler.Instance.GetPooledObject("Bullet");
 
-                if (bullet != null)
+                if (bullet == null)
                 {
-                    bullet.SetActive(true);
+                    return;
                 }
+                bullet.SetActive(true);
                 MuzzelFlash.SetActive(false);
                 MuzzelFlash.SetActive(true);
 

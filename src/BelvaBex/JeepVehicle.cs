@@ -83,6 +83,7 @@ namespace BelvaBex
             if (GameManager.Instance)
             {
                 Player = GameManager.Instance.CurrentPlayer.transform;
+                _playerContoller = GameManager.Instance.CurrentPlayer;
             }
         }
 
@@ -155,10 +156,11 @@ namespace BelvaBex
             if (ObjectPooler.Instance)
             {
                 bullet = ObjectPooler.Instance.GetPooledObject("Bullet");
-                if (bullet != null)
+                if (bullet == null)
                 {
-                    bullet.SetActive(true);
-                }                           
+                    return;
+                }
+                bullet.SetActive(true);
                 bullet.transform.position = GetMusscleFlash();
                 bullet.transform.parent = null;
                 bullet.transform.LookAt(hit.point);

@@ -88,6 +88,7 @@ namespace BelvaBex
             if (GameManager.Instance)
             {
                 Player = GameManager.Instance.CurrentPlayer.transform;
+                _playerController = GameManager.Instance.CurrentPlayer;
             }
         }
 
@@ -170,10 +171,11 @@ namespace BelvaBex
             if (ObjectPooler.Instance)
             {
                 bullet = ObjectPooler.Instance.GetPooledObject("Bullet");
-                if (bullet != null)
+                if (bullet == null)
                 {
-                    bullet.SetActive(true);
+                    return;
                 }
+                bullet.SetActive(true);
                 bullet.transform.position = ShootPivot.position;
 
                 bullet.transform.parent = null;
