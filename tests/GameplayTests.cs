@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using BelvaBex;
@@ -223,8 +222,7 @@ public class GameplayTests
             Assert.Contains("text HelpText: Humans are near: tap Eat to eat them!", game.Do("show"));
             Assert.DoesNotContain("button Pause", game.Do("tap MissionPlay\nshow"));
             game.Do(Eat(3) + "\ntap Next\nwait 2");
-            List<string> dd = game.Do("show"); Console.Error.WriteLine(string.Join("\n", game.Lines));
-            Assert.Contains("text HelpText: Meet every target before the time runs out!", dd);
+            Assert.Contains("text HelpText: Meet every target before the time runs out!", game.Do("show"));
             Assert.Contains("text HelpText: Go for the humans!", game.Do("wait 7\nshow"));
             Assert.Contains("text HelpText: Tap Eat now!", game.Do("tap MissionPlay\nshow"));
             Assert.Equal(0.1f, Time.timeScale);
