@@ -49,8 +49,8 @@ public class DinoSelectionHandler : MonoBehaviour
 
     void Start()
     {
-        // Resumes on the last chosen dino; its enum value must lie in 1..9.
-        SelectedDinoNumber = (int)StaticVariables.Instance.LastSelectedDino;
+        // Resumes on the last chosen dino; its number must lie in 1..9.
+        SelectedDinoNumber = StaticVariables.Instance.LastSelectedDino;
         CheckDinosAvailability();
         StaticVariables.UpdateCash();
         // The discount popup needs internet, a server-side offer and at least one locked dino. It
@@ -73,7 +73,7 @@ public class DinoSelectionHandler : MonoBehaviour
     }
     void CoinsTextUpdate()
     {
-        if ((bool)CashText)
+        if (CashText)
         {
             CashText.text = StaticVariables.Instance.GetCoins.ToString();
         }
@@ -219,7 +219,7 @@ public class DinoSelectionHandler : MonoBehaviour
     void CheckAndOpenDiscountPopup()
     {
         // Shows when the counter is 0, then resets to 2: show, skip, skip, show.
-        if ((int)StaticVariables.Instance.DiscountCount == 0)
+        if (StaticVariables.Instance.DiscountCount == 0)
         {
             DiscountPage.Open(false);
             StaticVariables.Instance.DiscountCount = 2;

@@ -57,7 +57,7 @@ public class Choper : MonoBehaviour
     void SetNavmeshProperties()
     {
         // Runs once; later calls keep the cached agent and its settings.
-        if(!(bool)navMeshAgent)
+        if(!navMeshAgent)
         {
             navMeshAgent = GetComponent<NavMeshAgent>();
 
@@ -77,7 +77,7 @@ public class Choper : MonoBehaviour
     }
     void GetCurrentPlayerTransform()
     {
-        if ((bool)GameManager.Instance)
+        if (GameManager.Instance)
         {
             Player = GameManager.Instance.CurrentPlayer.transform;
             _playerController = GameManager.Instance.CurrentPlayer;
@@ -113,7 +113,7 @@ public class Choper : MonoBehaviour
             }
             for (int i = 0; i < GunTransforms.Length; i++)
             {
-                if ((bool)GunTransforms[i])
+                if (GunTransforms[i])
                 {
                     // 1000 degrees per second about local Z, independent of frame rate.
                     GunTransforms[i].Rotate(0, 0, 1000 * Time.deltaTime);
@@ -155,7 +155,7 @@ public class Choper : MonoBehaviour
 
     public void ShootPlayer()
     {
-        if ((bool)ObjectPooler.Instance)
+        if (ObjectPooler.Instance)
         {
             // When the pool has no free bullet, nothing is fired and no sound plays.
             bullet = ObjectPooler.Instance.GetPooledObject("Bullet");
@@ -194,18 +194,18 @@ public class Choper : MonoBehaviour
     {
         Blasted = true;
         navMeshAgent.enabled = false;
-        if ((bool)_rigidbody)
+        if (_rigidbody)
         {
             _rigidbody.useGravity = true;
             _rigidbody.isKinematic = false;
             _rigidbody.AddForceAtPosition(Vector3.back * 10, transform.position, ForceMode.Impulse);
         }
         animator.enabled = false;
-        if ((bool)BlastParticles)
+        if (BlastParticles)
         {
             BlastParticles.SetActive(true);
         }
-        if ((bool)TargetManager.Instance)
+        if (TargetManager.Instance)
         {
             TargetManager.Instance.DeathObject(LevelManager.TargetTypes.Helicopter);
         }
@@ -232,7 +232,7 @@ public class Choper : MonoBehaviour
     {
         Blasted = false;
         gameObject.tag = "Choper";
-        if ((bool)BlastParticles)
+        if (BlastParticles)
         {
             BlastParticles.SetActive(false);
         }
