@@ -121,16 +121,13 @@ public class DailyBonusPage : MonoBehaviour
     }
     public TimeSpan GetFromLastTimer()
     {
-        string s = "n";
-        TimeSpan t;
         // With no saved time this stays a zero span, which CheckDailyBonus treats as a first
         // launch.
-        t = new TimeSpan();
+        TimeSpan t = new TimeSpan();
         if (GameDataHandler.Instance.GameData.DailyBonusTime != string.Empty)
         {
             Debug.Log(GameDataHandler.Instance.GameData.DailyBonusTime + " :: Time");
-            s = GameDataHandler.Instance.GameData.DailyBonusTime;
-            DateTime oldDate = DateTime.Parse(s);
+            DateTime oldDate = DateTime.Parse(GameDataHandler.Instance.GameData.DailyBonusTime);
             t = DateTime.Now - oldDate;
         }
         else

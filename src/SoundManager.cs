@@ -65,10 +65,8 @@ public class SoundManager : MonoBehaviour
     }
     void SelectAmbience()
     {
-        string loadedScene = string.Empty;
-
         // Needs StaticVariables.Instance. This getter also updates LevelPrefabIndex as it runs.
-        loadedScene = StaticVariables.Instance.ReturnGamePlayScene;
+        string loadedScene = StaticVariables.Instance.ReturnGamePlayScene;
 
         if (loadedScene.Contains(SceneNames.CityLevels))
             CityThemeAmbience.Play();

@@ -243,7 +243,6 @@ public class Choper : MonoBehaviour
         gameObject.SetActive(false);
     }
     int count;
-    Vector3 pos;
     /// <summary>
     /// Alternates flashes 1 and 0, starting with 1. Needs at least two MuzzelFlashs and no fewer
     /// than GunTransforms.
@@ -260,8 +259,7 @@ public class Choper : MonoBehaviour
         }
         else { count = 0; }
         MuzzelFlashs[count].gameObject.SetActive(true);
-        pos = MuzzelFlashs[count].transform.position;
-        return pos;
+        return MuzzelFlashs[count].transform.position;
     }
 }
 }

@@ -82,7 +82,6 @@ namespace BelvaBex
         }
 
         int count;
-        Vector3 pos;
         /// <summary>
         /// Alternates muzzles: the first call uses MuzzelFlashs[1], the next [0], and so on. This
         /// needs at least two entries, and only the chosen flash is left active.
@@ -102,8 +101,7 @@ namespace BelvaBex
                 count = 0;
             }
             MuzzelFlashs[count].gameObject.SetActive(true);
-            pos = MuzzelFlashs[count].transform.position;
-            return pos;
+            return MuzzelFlashs[count].transform.position;
         }
 
 

@@ -183,7 +183,6 @@ namespace BelvaBex
         }
         GameObject bullet;
         RaycastHit hit;
-        Vector3 pos;
         int count;
         /// <summary>
         /// Hides every flash, then alternates between flash 0 and flash 1 on successive calls.
@@ -204,8 +203,7 @@ namespace BelvaBex
                 count = 0;
             }
             MuzzelFlashs[count].gameObject.SetActive(true);
-            pos = MuzzelFlashs[count].transform.position;
-            return pos;
+            return MuzzelFlashs[count].transform.position;
         }
         public void CheckVehicleHealth(float damage)
         {

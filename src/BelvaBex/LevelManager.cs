@@ -58,7 +58,6 @@ namespace BelvaBex
         }
         void GetMissions(int levelNumber)
         {
-            TargetManager.Instance.SpawnPoints = new Transform[LevelDetail[levelNumber].EnemySpawnPoints.Length];
             // TargetManager gets the level's own array, not a copy, so changes through either
             // reference affect both.
             TargetManager.Instance.SpawnPoints =  LevelDetail[levelNumber].EnemySpawnPoints;
