@@ -131,10 +131,10 @@ public class MenuPageHandler : MonoBehaviour
         PanalMoveValue = 0;
         // Levels[i] shows Unlocked when i < UnlockedLevel - 2, e.g. UnlockedLevel 5 unlocks
         // Levels[0..2].
-        int num = GameDataHandler.Instance.GameData.UnlockedLevel - 2;
+        int unlockedIcons = GameDataHandler.Instance.GameData.UnlockedLevel - 2;
         for (int i = 0; i < Levels.Length; i++)
         {
-            if (i < num)
+            if (i < unlockedIcons)
             {
                 Levels[i].sprite = Unlocked;
             }
@@ -142,9 +142,9 @@ public class MenuPageHandler : MonoBehaviour
             {
                 Levels[i].sprite = Locked;
             }
-            // Scrolls one 320-unit page for each i below num - 1, e.g. num 3 calls NextButton
-            // twice, to -640.
-            if (i< num - 1)
+            // Scrolls one 320-unit page for each i below unlockedIcons - 1, e.g. 3 unlocked icons
+            // call NextButton twice, to -640.
+            if (i < unlockedIcons - 1)
             {
                 NextButton();
             }

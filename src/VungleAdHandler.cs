@@ -51,24 +51,24 @@ public class VungleAdHandler : MonoBehaviour
         // Subscribed once while any load waits for its answer.
         if (loadingPlacements.Count == 0)
         {
-            Vungle.adPlayableEvent += adPlayableEvent;
+            Vungle.adPlayableEvent += OnAdPlayableEvent;
         }
         loadingPlacements.Add(placementID);
         Vungle.loadAd(placementID);
     }
 
-    void adPlayableEvent(string placemnetID, bool playable)
+    void OnAdPlayableEvent(string placementID, bool playable)
     {
         // Only a placement that is loading is answered, and the others still wait for theirs.
-        if (!loadingPlacements.Remove(placemnetID))
+        if (!loadingPlacements.Remove(placementID))
         {
             return;
         }
         if (loadingPlacements.Count == 0)
         {
-            Vungle.adPlayableEvent -= adPlayableEvent;
+            Vungle.adPlayableEvent -= OnAdPlayableEvent;
         }
-        if (placemnetID.Equals(SkippableAdPlacementID))
+        if (placementID.Equals(SkippableAdPlacementID))
         {
             if (!playable)
             {
@@ -77,7 +77,7 @@ public class VungleAdHandler : MonoBehaviour
             }
             InterstialIsLoaded = playable;
         }
-        else if (placemnetID.Equals(RewardedVideoPlacementID))
+        else if (placementID.Equals(RewardedVideoPlacementID))
         {
             if (playable)
             {

@@ -242,7 +242,7 @@ public class Choper : MonoBehaviour
         navMeshAgent.enabled = true;
         gameObject.SetActive(false);
     }
-    int count;
+    int flashIndex;
     /// <summary>
     /// Alternates flashes 1 and 0, starting with 1. Needs at least two MuzzelFlashs and no fewer
     /// than GunTransforms.
@@ -253,13 +253,13 @@ public class Choper : MonoBehaviour
         {
             MuzzelFlashs[i].gameObject.SetActive(false);
         }
-        if (count == 0)
+        if (flashIndex == 0)
         {
-            count = 1;
+            flashIndex = 1;
         }
-        else { count = 0; }
-        MuzzelFlashs[count].gameObject.SetActive(true);
-        return MuzzelFlashs[count].transform.position;
+        else { flashIndex = 0; }
+        MuzzelFlashs[flashIndex].gameObject.SetActive(true);
+        return MuzzelFlashs[flashIndex].transform.position;
     }
 }
 }

@@ -81,7 +81,7 @@ namespace BelvaBex
             }
         }
 
-        int count;
+        int flashIndex;
         /// <summary>
         /// Alternates muzzles: the first call uses MuzzelFlashs[1], the next [0], and so on. This
         /// needs at least two entries, and only the chosen flash is left active.
@@ -92,16 +92,16 @@ namespace BelvaBex
             {
                 MuzzelFlashs[i].gameObject.SetActive(false);
             }
-            if (count == 0)
+            if (flashIndex == 0)
             {
-                count = 1;
+                flashIndex = 1;
             }
             else
             {
-                count = 0;
+                flashIndex = 0;
             }
-            MuzzelFlashs[count].gameObject.SetActive(true);
-            return MuzzelFlashs[count].transform.position;
+            MuzzelFlashs[flashIndex].gameObject.SetActive(true);
+            return MuzzelFlashs[flashIndex].transform.position;
         }
 
 

@@ -164,16 +164,16 @@ namespace BelvaBex
                 bullet.transform.position = GetMusscleFlash();
                 bullet.transform.parent = null;
                 bullet.transform.LookAt(hit.point);
-                var playerbullet = bullet.GetComponent<Bullet>();
-                if (playerbullet != null)
+                var bulletFromPool = bullet.GetComponent<Bullet>();
+                if (bulletFromPool != null)
                 {
                     if (Physics.Raycast(Turret.position, Turret.TransformDirection(Vector3.forward), out hit))
                     {
-                        playerbullet.hitPoint = hit;
+                        bulletFromPool.hitPoint = hit;
                         // Each jeep bullet carries 6 damage to the player's health.
-                        playerbullet.PlayerHealthDamagevalue = 6;
-                        playerbullet.transform.LookAt(hit.point);
-                        playerbullet.Direction = hit.point;
+                        bulletFromPool.PlayerHealthDamagevalue = 6;
+                        bulletFromPool.transform.LookAt(hit.point);
+                        bulletFromPool.Direction = hit.point;
                     }
                 }               
                 bullet = null;
@@ -183,7 +183,7 @@ namespace BelvaBex
         }
         GameObject bullet;
         RaycastHit hit;
-        int count;
+        int flashIndex;
         /// <summary>
         /// Hides every flash, then alternates between flash 0 and flash 1 on successive calls.
         /// MuzzelFlashs needs at least two entries and at least as many as GunTransforms.
@@ -194,16 +194,16 @@ namespace BelvaBex
             {
                 MuzzelFlashs[i].gameObject.SetActive(false);
             }
-            if (count == 0)
+            if (flashIndex == 0)
             {
-                count = 1;
+                flashIndex = 1;
             }
             else
             {
-                count = 0;
+                flashIndex = 0;
             }
-            MuzzelFlashs[count].gameObject.SetActive(true);
-            return MuzzelFlashs[count].transform.position;
+            MuzzelFlashs[flashIndex].gameObject.SetActive(true);
+            return MuzzelFlashs[flashIndex].transform.position;
         }
         public void CheckVehicleHealth(float damage)
         {

@@ -48,59 +48,59 @@ namespace BelvaBex
             instance = this;
         }
         /// <summary>
-        /// _LevelNumber indexes LevelDetail directly and must be within its bounds.
+        /// levelIndex indexes LevelDetail directly and must be within its bounds.
         /// </summary>
-        public void ActivateLevel(int _LevelNumber)
+        public void ActivateLevel(int levelIndex)
         {
-            LevelDetail[_LevelNumber].LevelObjects.SetActive(true);
-            GameManager.Instance.CurrentPlayer.transform.position = LevelDetail[_LevelNumber].PlayerPosition.position;
-            GetMissions(_LevelNumber);
+            LevelDetail[levelIndex].LevelObjects.SetActive(true);
+            GameManager.Instance.CurrentPlayer.transform.position = LevelDetail[levelIndex].PlayerPosition.position;
+            GetMissions(levelIndex);
         }
-        void GetMissions(int levelNumber)
+        void GetMissions(int levelIndex)
         {
             // TargetManager gets the level's own array, not a copy, so changes through either
             // reference affect both.
-            TargetManager.Instance.SpawnPoints =  LevelDetail[levelNumber].EnemySpawnPoints;
+            TargetManager.Instance.SpawnPoints =  LevelDetail[levelIndex].EnemySpawnPoints;
             if (LevelTimeManager.Instance)
             {
-                LevelTimeManager.Instance.SetLevelTime(LevelDetail[levelNumber].LevelTime);
+                LevelTimeManager.Instance.SetLevelTime(LevelDetail[levelIndex].LevelTime);
             }
             // A survival level gets only the survival task. Its count fields are ignored and the
             // mission page is not opened here.
-            if (LevelDetail[levelNumber].Survival)
+            if (LevelDetail[levelIndex].Survival)
             {
                 TargetManager.Instance.AddTargetDetails(new TargetDetails(0, 0, 5, 0, TargetTypes.SurvivalTask));
                 return;
             }
             // Each target type with a count above zero adds one target entry; zero-count types are
             // skipped.
-            if (LevelDetail[levelNumber].HumansCount > 0)
+            if (LevelDetail[levelIndex].HumansCount > 0)
             {
-                TargetManager.Instance.AddTargetDetails(new TargetDetails(0, 0, 1, LevelDetail[levelNumber].HumansCount, TargetTypes.Humans));
+                TargetManager.Instance.AddTargetDetails(new TargetDetails(0, 0, 1, LevelDetail[levelIndex].HumansCount, TargetTypes.Humans));
             }
-            if (LevelDetail[levelNumber].VehiclesCount > 0)
+            if (LevelDetail[levelIndex].VehiclesCount > 0)
             {
-                TargetManager.Instance.AddTargetDetails(new TargetDetails(0, 0, 1, LevelDetail[levelNumber].VehiclesCount,TargetTypes.Vehicles));
+                TargetManager.Instance.AddTargetDetails(new TargetDetails(0, 0, 1, LevelDetail[levelIndex].VehiclesCount,TargetTypes.Vehicles));
             }
-            if (LevelDetail[levelNumber].ArmysCount > 0)
+            if (LevelDetail[levelIndex].ArmysCount > 0)
             {
-                TargetManager.Instance.AddTargetDetails(new TargetDetails(0, 0, 2, LevelDetail[levelNumber].ArmysCount,TargetTypes.Armys));
+                TargetManager.Instance.AddTargetDetails(new TargetDetails(0, 0, 2, LevelDetail[levelIndex].ArmysCount,TargetTypes.Armys));
             }
-            if (LevelDetail[levelNumber].TanksCount > 0)
+            if (LevelDetail[levelIndex].TanksCount > 0)
             {
-                TargetManager.Instance.AddTargetDetails(new TargetDetails(0, 0, 1, LevelDetail[levelNumber].TanksCount,TargetTypes.Tanks));
+                TargetManager.Instance.AddTargetDetails(new TargetDetails(0, 0, 1, LevelDetail[levelIndex].TanksCount,TargetTypes.Tanks));
             }
-            if (LevelDetail[levelNumber].JeepsCount > 0)
+            if (LevelDetail[levelIndex].JeepsCount > 0)
             {
-                TargetManager.Instance.AddTargetDetails(new TargetDetails(0, 0, 1, LevelDetail[levelNumber].JeepsCount,TargetTypes.Jeeps));
+                TargetManager.Instance.AddTargetDetails(new TargetDetails(0, 0, 1, LevelDetail[levelIndex].JeepsCount,TargetTypes.Jeeps));
             }
-            if (LevelDetail[levelNumber].DronesCount > 0)
+            if (LevelDetail[levelIndex].DronesCount > 0)
             {
-                TargetManager.Instance.AddTargetDetails(new TargetDetails(0, 0, 1, LevelDetail[levelNumber].DronesCount,TargetTypes.Drone));
+                TargetManager.Instance.AddTargetDetails(new TargetDetails(0, 0, 1, LevelDetail[levelIndex].DronesCount,TargetTypes.Drone));
             }
-            if (LevelDetail[levelNumber].HelicopterCount > 0)
+            if (LevelDetail[levelIndex].HelicopterCount > 0)
             {
-                TargetManager.Instance.AddTargetDetails(new TargetDetails(0, 0, 1, LevelDetail[levelNumber].HelicopterCount, TargetTypes.Helicopter));
+                TargetManager.Instance.AddTargetDetails(new TargetDetails(0, 0, 1, LevelDetail[levelIndex].HelicopterCount, TargetTypes.Helicopter));
             }
             // Only reached for non-survival levels.
             UIHandler.Instance.MissionPage(true);

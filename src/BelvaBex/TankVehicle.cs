@@ -182,19 +182,19 @@ namespace BelvaBex
                 // hit still holds the previous shot's raycast here. The raycast below replaces the
                 // aim when it hits.
                 bullet.transform.LookAt(hit.point);
-                Bullet bul = bullet.GetComponent<Bullet>();
+                Bullet bulletFromPool = bullet.GetComponent<Bullet>();
                
-                if (bul != null)
+                if (bulletFromPool != null)
                 {
                     // A ray with unlimited range from the turret's forward. On a miss the bullet
                     // keeps its earlier values.
                     if (Physics.Raycast(Turret.position, Turret.TransformDirection(Vector3.forward), out hit, Mathf.Infinity))
                     {
-                        bul.hitPoint = hit;
+                        bulletFromPool.hitPoint = hit;
                         // Each bullet deals 8 damage to the player.
-                        bul.PlayerHealthDamagevalue = 8f;
-                        bul.transform.LookAt(hit.point);
-                        bul.Direction = hit.point;
+                        bulletFromPool.PlayerHealthDamagevalue = 8f;
+                        bulletFromPool.transform.LookAt(hit.point);
+                        bulletFromPool.Direction = hit.point;
                     }
                 }
                 bullet = null;
