@@ -16,7 +16,7 @@ public class DailyBonusPage : MonoBehaviour
             {
                 _instance = FindObjectOfType<DailyBonusPage>();
             }
-            return DailyBonusPage._instance;
+            return _instance;
         }
     }
     public Text[] DailyBonusPriceText;

@@ -85,7 +85,7 @@ public class HelpManager : MonoBehaviour
         if (helpProperties[_helpcount].IsArrowRequired)
         {
             Arrow.gameObject.SetActive(true);
-            Arrow.transform.rotation = Quaternion.Euler(Arrow.transform.rotation.x, Arrow.transform.rotation.y, helpProperties[_helpcount].ArrowRotation); ;
+            Arrow.transform.rotation = Quaternion.Euler(Arrow.transform.rotation.x, Arrow.transform.rotation.y, helpProperties[_helpcount].ArrowRotation);
             Arrow.transform.localPosition = helpProperties[_helpcount].IntialArrowPosition;
             // The arrow ping-pongs between the two local points every 0.75 s and ignores
             // timeScale, so it keeps moving while time is set to 0.

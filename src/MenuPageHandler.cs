@@ -97,31 +97,31 @@ public class MenuPageHandler : MonoBehaviour
 
     public void OpenStorePage()
     {
-        if (this.StorePage)
+        if (StorePage)
         {
-            this.StorePage.Open(false);
+            StorePage.Open(false);
         }
     }
     public void CloseStorePage()
     {
-        if (this.StorePage)
+        if (StorePage)
         {
-            this.StorePage.Close();
+            StorePage.Close();
         }
     }
 
     public void OpenShopPage()
     {
-        if (this.ShopPage && !this.ShopPage.IsActive)
+        if (ShopPage && !ShopPage.IsActive)
         {
-            this.ShopPage.Open(false);
+            ShopPage.Open(false);
         }
     }
     public void CloseShopPage()
     {
-        if (this.ShopPage)
+        if (ShopPage)
         {
-            this.ShopPage.Close();
+            ShopPage.Close();
         }
     }
 

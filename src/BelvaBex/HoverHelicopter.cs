@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.AI;
 
 namespace BelvaBex
 {
@@ -8,7 +9,7 @@ namespace BelvaBex
     /// </summary>
     public class HoverHelicopter : MonoBehaviour
     {
-        private UnityEngine.AI.NavMeshAgent navMeshAgent;
+        private NavMeshAgent navMeshAgent;
         private Rigidbody _rigidbody;
 
         private Animator animator;
@@ -34,16 +35,16 @@ namespace BelvaBex
 
         [SerializeField] private AudioClip[] BlastSounds;
 
-        UnityEngine.AI.NavMeshHit closeHitPosition;
+        NavMeshHit closeHitPosition;
 
         void Awake()
         {
             // Searches up to 500 units for a NavMesh point on area mask 1. The agent is added only
             // after the drone has been moved onto that point.
-            if (UnityEngine.AI.NavMesh.SamplePosition(transform.position, out closeHitPosition, 500, 1))
+            if (NavMesh.SamplePosition(transform.position, out closeHitPosition, 500, 1))
             {
-                this.transform.position = closeHitPosition.position;
-                this.gameObject.AddComponent<UnityEngine.AI.NavMeshAgent>();
+                transform.position = closeHitPosition.position;
+                gameObject.AddComponent<NavMeshAgent>();
                 SetNavmeshProperties();
             }
 
@@ -63,7 +64,7 @@ namespace BelvaBex
             // Agent settings are applied only once.
             if (!navMeshAgent)
             {
-                navMeshAgent = GetComponent<UnityEngine.AI.NavMeshAgent>();
+                navMeshAgent = GetComponent<NavMeshAgent>();
                 navMeshAgent.stoppingDistance = NavmeshAgentStoppingDistance;
                 navMeshAgent.speed = NavmeshAgentSpeed;
                 // Egypt levels use radius 5 instead of the inspector value.
@@ -214,8 +215,8 @@ namespace BelvaBex
                 TargetManager.Instance.DeathObject(LevelManager.TargetTypes.Drone);
             }
             PlayBlastSounds();
-            this.gameObject.tag = "Untagged";
-            this.enabled = false;
+            gameObject.tag = "Untagged";
+            enabled = false;
         }
 
         void PlayBlastSounds()

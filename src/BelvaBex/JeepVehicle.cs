@@ -277,7 +277,7 @@ namespace BelvaBex
             _rigidbody.useGravity = false;
             _rigidbody.isKinematic = true;
             navMeshAgent.enabled = true;
-            this.gameObject.SetActive(false);
+            gameObject.SetActive(false);
         }
     }
 }

@@ -98,7 +98,7 @@ namespace BelvaBex
             {
                 StaticVariables.Instance.OpenLevelSelection = true;
                 StaticVariables.NextSceneToLoad = SceneNames.Menu;
-                UnityEngine.SceneManagement.SceneManager.LoadScene(SceneNames.Loading);
+                SceneManager.LoadScene(SceneNames.Loading);
             }
             // Coins panel is hidden on every path, including the popup ones.
             GameManager.Instance.CoinsPanal.SetActive(false);
