@@ -4,7 +4,7 @@ using BelvaBex;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 11, 12, 13 and 23: the dino's actions, shooting, the enemies and the cameras.</summary>
+/// <summary>The dino's actions, shooting, the enemies and the cameras.</summary>
 public class CombatTests
 {
     static T Enemy<T>(string tag) where T : Component

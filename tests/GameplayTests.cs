@@ -4,7 +4,7 @@ using BelvaBex;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 10 and 14 to 20: a level's start, timer, revive, complete, fail, pause and the tutorial.</summary>
+/// <summary>A level's start, timer, revive, complete, fail, pause and the tutorial.</summary>
 public class GameplayTests
 {
     /// <summary>

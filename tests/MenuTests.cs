@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 3 to 8: loading, menu, level selection, daily bonus, dino selection, store and shop.</summary>
+/// <summary>Loading, menu, level selection, daily bonus, dino selection, store and shop.</summary>
 public class MenuTests
 {
     /// <summary>From the menu: Play while the tutorial is pending opens dino selection; Home returns to a fresh menu.</summary>

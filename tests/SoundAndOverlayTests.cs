@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Xunit;
 
-/// <summary>Jobs 22 and 24: each scene's sounds, and the FPS overlays.</summary>
+/// <summary>Each scene's sounds, and the FPS overlays.</summary>
 public class SoundAndOverlayTests
 {
     [Fact]
